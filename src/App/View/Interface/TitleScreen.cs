@@ -4,7 +4,6 @@ using App.View;
 using App.View.Screens;
 using Assets.Scripts.Controllers.Engine;
 using Assets.Scripts.Controllers.Game;
-using Assets.Scripts.Controllers.Input.Client;
 using Assets.Scripts.Controllers.SmartFox;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.GameObjectManager;

@@ -85,7 +85,7 @@ namespace App.View.Interface
 		private void PlayNext()
 		{
 			// Advances through the list and wraps back to index 0.
-			if (currentIndex + 1 < currentplayerList.Count - 1)
+			if (currentIndex + 1 < currentplayerList.Count)
 			{
 				currentIndex++;
 			}

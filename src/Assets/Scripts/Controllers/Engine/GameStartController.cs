@@ -5,7 +5,6 @@ using Assets.Scripts.Cutscene;
 using Assets.Scripts.Npc;
 using UnityEngine;
 
-using App.View.Gui;
 
 namespace Assets.Scripts.Controllers.Engine
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using Assets.Scripts.Controllers.Audio;
 using Assets.Scripts.Controllers.Engine;
 using Assets.Scripts.Controllers.Game.Combo;
-using Assets.Scripts.Controllers.Game.TriggerController;
 using Assets.Scripts.Controllers.Game.Twitch;
 using Assets.Scripts.Controllers.Gui.PostEffects;
 using Assets.Scripts.Controllers.Npc;

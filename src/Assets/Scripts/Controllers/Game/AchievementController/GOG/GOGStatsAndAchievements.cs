@@ -3,6 +3,7 @@ using Assets.Scripts.Core;
 using Assets.Scripts.Npc;
 using System.Linq;
 using UnityEngine;
+using FrameManager = Assets.Scripts.Core.FrameManager;
 
 namespace Assets.Scripts.Controllers.Game.AchievementController.GOG
 {

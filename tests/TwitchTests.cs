@@ -1,0 +1,142 @@
+using System;
+using System.Linq;
+using Assets.Scripts.Controllers.Engine;
+using Assets.Scripts.Controllers.Game;
+using Assets.Scripts.Controllers.Game.SaveGame;
+using Assets.Scripts.Controllers.Game.Twitch;
+using UnityEngine;
+using Xunit;
+
+[Collection("Engine")]
+public class TwitchTests : IDisposable
+{
+    private const string Vote = "NEW EVENT, VOTE NOW!";
+
+    // Twitch on with a 2 s vote and a 1 s pause, then the save's level through the main menu loader.
+    private static void EnterLevel(int levelNum, string nickName)
+    {
+        World.Start();
+        GameOptionsController options = GameOptionsController.Instance;
+        options.SetTwitchEnable(true);
+        options.SetTwitchOfflineEnable(false);
+        options.TwitchNickName = nickName;
+        options.TwitchOauth = "oauth:abc";
+        options.SetTwitchVoteDuration("00:02");
+        options.SetTwitchPauseDuration("00:01");
+        SaveGameController.Instance.CreateNewSaveGameData();
+        SaveGameController.Instance.GetSaveGameData().CurrentLevelNum = levelNum;
+        AppLoaderMainMenu.appLoaderAction = AppLoaderMainMenu.AppLoaderAction.OpenGame;
+        Application.LoadLevel("MainMenu");
+        TriggerController.Clear();
+        World.Step(5);
+    }
+
+    private static string[] Titles()
+    {
+        return World.Screen().Where(t => t.EndsWith(" !1") || t.EndsWith(" !2") || t.EndsWith(" !3")).ToArray();
+    }
+
+    private static string[] Percents()
+    {
+        return World.Screen().Where(t => t.EndsWith("%")).ToArray();
+    }
+
+    public void Dispose()
+    {
+        GameOptionsController.Instance.SetTwitchEnable(false);
+        GameOptionsController.Instance.TwitchNickName = "";
+        GameOptionsController.Instance.TwitchOauth = "";
+        AppLoaderMainMenu.appLoaderAction = AppLoaderMainMenu.AppLoaderAction.OpenTitleMenu;
+    }
+
+    [Fact]
+    public void VoteRound_ShowsShares_ActivatesWinner_AndStartsAgainAfterThePause()
+    {
+        EnterLevel(1, "streamer");
+        string[] titles = Titles();
+        Assert.Equal(3, titles.Length);
+        Assert.EndsWith(" !2", titles[1]);
+        Assert.Contains(Vote, World.Screen());
+
+        TwitchIRC.ChatMessage("a", "!2");
+        TwitchIRC.ChatMessage("b", "!2");
+        TwitchIRC.ChatMessage("c", "!1");
+        Assert.Equal(new[] { "33%", "66%", "0%" }, Percents());
+
+        World.Step(120);
+        Assert.Contains("EVENT ACTIVATED", World.Screen());
+        Assert.True(GameObject.Find("TwitchInteractionPanel/BgActive1").activeSelf);
+        Assert.False(GameObject.Find("TwitchInteractionPanel/BgActive0").activeSelf);
+        Assert.Single(TriggerController.Instance.FiredEvents);
+
+        // Votes in the pause are not counted.
+        TwitchIRC.ChatMessage("d", "!3");
+        Assert.Equal(new[] { "33%", "66%", "0%" }, Percents());
+
+        World.Step(60);
+        Assert.Contains(Vote, World.Screen());
+        Assert.Equal(new[] { "0%", "0%", "0%" }, Percents());
+        Assert.False(GameObject.Find("TwitchInteractionPanel/BgActive1").activeSelf);
+        Assert.Equal(3, Titles().Length);
+    }
+
+    [Fact]
+    public void Viewer_CountsOnce_AndOtherChatIsNoVote()
+    {
+        EnterLevel(1, "streamer");
+
+        TwitchIRC.ChatMessage("a", "hello");
+        TwitchIRC.ChatMessage("a", "!3");
+        TwitchIRC.ChatMessage("a", "!1");
+        TwitchIRC.ChatMessage("b", "!4");
+        Assert.Equal(new[] { "0%", "0%", "100%" }, Percents());
+    }
+
+    [Fact]
+    public void NoVotes_StillActivatesOneOfTheThree()
+    {
+        EnterLevel(1, "streamer");
+
+        World.Step(120);
+        Assert.Contains("EVENT ACTIVATED", World.Screen());
+        Assert.Single(TriggerController.Instance.FiredEvents);
+        Assert.Equal(1, Enumerable.Range(0, 3).Count(i => GameObject.Find("TwitchInteractionPanel/BgActive" + i).activeSelf));
+    }
+
+    [Fact]
+    public void EmptyNickname_ShowsDisconnected_AndTakesNoVotes()
+    {
+        EnterLevel(1, "");
+        Assert.Contains("DISCONECTED", World.Screen());
+
+        TwitchIRC.ChatMessage("a", "!1");
+        World.Step(180);
+        Assert.DoesNotContain("100%", World.Screen());
+        Assert.Empty(TriggerController.Instance.FiredEvents);
+    }
+
+    [Fact]
+    public void LevelWithoutTwitchIntegration_ShowsDisabled_AndRunsNoRound()
+    {
+        EnterLevel(0, "streamer");
+        Assert.Contains("DISABLED ON THIS LEVEL", World.Screen());
+        Assert.Empty(Titles());
+
+        TwitchIRC.ChatMessage("a", "!1");
+        World.Step(180);
+        Assert.Empty(Percents());
+        Assert.Empty(TriggerController.Instance.FiredEvents);
+    }
+
+    [Fact]
+    public void TwitchOff_CreatesNoPanel()
+    {
+        EnterLevel(1, "streamer");
+        GameOptionsController.Instance.SetTwitchEnable(false);
+        Application.LoadLevel("MainMenu");
+        World.Step(5);
+
+        Assert.Null(GameObject.Find("TwitchInteractionPanel"));
+        Assert.DoesNotContain(Vote, World.Screen());
+    }
+}
