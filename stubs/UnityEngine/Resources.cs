@@ -33,7 +33,7 @@ namespace UnityEngine
         private static string folder;
 
         /// <summary>
-        /// The Resources folder copied beside the game's dll, else src/Assets/Resources above it.
+        /// The Resources folder copied beside the program (or the game's dll), else src/Assets/Resources above it.
         /// </summary>
         public static string Folder
         {
@@ -41,7 +41,7 @@ namespace UnityEngine
             {
                 if (folder == null)
                 {
-                    string dir = Path.GetDirectoryName(typeof(Resources).Assembly.Location);
+                    string dir = AppDomain.CurrentDomain.BaseDirectory;
                     folder = Path.Combine(dir, "Resources");
                     for (string up = dir; !Directory.Exists(folder) && up != null; up = Path.GetDirectoryName(up))
                     {

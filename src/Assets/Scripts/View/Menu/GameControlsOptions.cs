@@ -101,21 +101,11 @@ namespace Assets.Scripts.View.Menu
 
                     _waiting = false;
                     FrameCreator.RemoveNormal(WaitForKey);
-                    // The menu takes input again from the next frame, so this key does not
-                    // also move or press an entry.
-                    FrameCreator.AddNormal(GiveBackInput);
+                    // MenuInputManager leaves a menu set in this frame alone until the next one.
+                    MenuInputManager.Instance.SetMenuContext(this);
                     UpdateLabels();
                     return;
                 }
-            }
-        }
-
-        private void GiveBackInput()
-        {
-            FrameCreator.RemoveNormal(GiveBackInput);
-            if (IsShow())
-            {
-                MenuInputManager.Instance.SetMenuContext(this);
             }
         }
 

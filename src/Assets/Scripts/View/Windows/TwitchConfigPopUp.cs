@@ -190,23 +190,13 @@ namespace Assets.Scripts.View.Windows
 
                 _editing = TextEntryE.None;
                 FrameCreator.RemoveNormal(ReadText);
-                // The menu takes input again from the next frame, so this Return does not also
-                // press the entry again.
-                FrameCreator.AddNormal(GiveBackInput);
+                // MenuInputManager leaves a menu set in this frame alone until the next one.
+                MenuInputManager.Instance.SetMenuContext(this);
                 Save();
                 return;
             }
 
             UpdateLabels();
-        }
-
-        private void GiveBackInput()
-        {
-            FrameCreator.RemoveNormal(GiveBackInput);
-            if (IsShow())
-            {
-                MenuInputManager.Instance.SetMenuContext(this);
-            }
         }
 
         private void Save()
