@@ -10,13 +10,16 @@ using Xunit.Abstractions;
 [Collection("Engine")]
 public class NpcScratchTmp
 {
-    private readonly ITestOutputHelper o;
-    public NpcScratchTmp(ITestOutputHelper o) { this.o = o; }
+    private readonly Out o = new Out();
+    public class Out { public System.Text.StringBuilder b = new System.Text.StringBuilder(); public void WriteLine(string x) { b.AppendLine(x); } }
+    
 
     [Fact]
     public void Flow()
     {
         World.Start();
+        Assets.Scripts.Controllers.Game.SaveGame.SaveGameController.Instance.CreateNewSaveGameData();
+        Assets.Scripts.Controllers.Game.SaveGame.SaveGameController.Instance.GetSaveGameData().NextLevel();
         AppLoaderMainMenu.appLoaderAction = AppLoaderMainMenu.AppLoaderAction.OpenGame;
         Application.LoadLevel("MainMenu");
         World.Step(120);
@@ -32,11 +35,13 @@ public class NpcScratchTmp
         o.WriteLine("pointed " + (guests[0].PointedKiller != null) + " " + (guests[1].PointedKiller != null));
         GameController.Instance.WinGame();
         GameController.Instance.PlayWinDanceGameBeh();
-        World.Step(170);
+        for (int i = 0; i < 170; i++) { World.Step(1); if (Engine.Log.Any(x => x.Contains("ShowMessage Score"))) { o.WriteLine("score at " + i); break; } }
         o.WriteLine("win shown at 170: " + App.View.Gui.WinScrn.IsShow());
-        World.Step(20);
+        for (int i = 0; i < 20; i++) { World.Step(1); if (Engine.Log.Any(x => x.Contains("ShowMessage Score"))) { o.WriteLine("score at 170+" + i); break; } }
+        World.Step(5);
         o.WriteLine("win shown at 190: " + App.View.Gui.WinScrn.IsShow());
         o.WriteLine(string.Join(" | ", World.Screen()));
-        foreach (var l in Engine.Log.Where(x => x.Contains("ShowMessage") || x.Contains("rror"))) o.WriteLine(l);
+        foreach (var l in Engine.Log.Skip(Engine.Log.Count - 25)) o.WriteLine(l);
+        Assert.True(false, o.b.ToString());
     }
 }

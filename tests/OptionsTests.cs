@@ -51,10 +51,10 @@ public class OptionsTests
         World.Press(KeyCode.Return);
         Assert.Contains("Длительность голосования: 01:30", World.Screen());
 
-        // Back to the title menu, then Quit and Yes.
+        // Back to the title menu (Options still selected), then Quit and Yes.
         Press(KeyCode.Escape, KeyCode.Escape);
         Assert.Same(Gui.TitleScrn.titleScreenMenu, MenuInputManager.Instance.GetMenuContext());
-        Press(KeyCode.UpArrow, KeyCode.Return, KeyCode.Return);
+        Press(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Return, KeyCode.Return);
         Assert.True(Engine.QuitRequested);
 
         World.Restart();

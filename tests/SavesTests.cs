@@ -144,7 +144,7 @@ public class SavesTests
 
         Assert.Equal(expected, Save().CurrentLevelNum);
         Assert.Equal(played, Save().PlayedLevelNum);
-        Assert.True(Save().IsLevelOpen((LevelManager.Levels) expected));
+        Assert.Equal(expected != played, Save().IsLevelOpen((LevelManager.Levels) expected));
         Assert.Equal((LevelManager.Levels) expected, Save().GetLevel());
     }
 

@@ -102,8 +102,9 @@ public class TitleTests
 
         Assert.False(GameOptionsController.Instance.StreamSoundModeEnable());
         Assert.Equal("NIGHT SHIFT", Track());
-        Assert.False(GameObject.Find("TitleScreen/PlayerContainer/Original").activeSelf);
-        Assert.True(GameObject.Find("TitleScreen/PlayerContainer/Remastered").activeSelf);
+        Transform player = GameObject.Find("TitleScreen/PlayerContainer").transform;
+        Assert.False(player.Find("Original").gameObject.activeSelf);
+        Assert.True(player.Find("Remastered").gameObject.activeSelf);
     }
 
     [Fact]
@@ -193,6 +194,7 @@ public class TitleTests
     public void TitleScreedBckp_LaysTheRowOutEvenly_AndCentresIt()
     {
         World.Start(null, false);
+        GameOptionsController.Instance.LoadGameOptions();
 
         new TitleScreedBckp().Show();
 

@@ -1,14 +1,14 @@
-using System;
 using System.Linq;
 using Assets.Scripts.Controllers.Engine;
 using Assets.Scripts.Controllers.Game;
 using Assets.Scripts.Controllers.Game.SaveGame;
 using Assets.Scripts.Controllers.Game.Twitch;
+using Assets.Scripts.Core.GameObjectManager;
 using UnityEngine;
 using Xunit;
 
 [Collection("Engine")]
-public class TwitchTests : IDisposable
+public class TwitchTests
 {
     private const string Vote = "NEW EVENT, VOTE NOW!";
 
@@ -27,7 +27,6 @@ public class TwitchTests : IDisposable
         SaveGameController.Instance.GetSaveGameData().CurrentLevelNum = levelNum;
         AppLoaderMainMenu.appLoaderAction = AppLoaderMainMenu.AppLoaderAction.OpenGame;
         Application.LoadLevel("MainMenu");
-        TriggerController.Clear();
         World.Step(5);
     }
 
@@ -36,17 +35,15 @@ public class TwitchTests : IDisposable
         return World.Screen().Where(t => t.EndsWith(" !1") || t.EndsWith(" !2") || t.EndsWith(" !3")).ToArray();
     }
 
+    // The highlight of an event slot.
+    private static bool Active(int slot)
+    {
+        return GameObject.Find("TwitchInteractionPanel").GetChildByName("BgActive" + slot).activeSelf;
+    }
+
     private static string[] Percents()
     {
         return World.Screen().Where(t => t.EndsWith("%")).ToArray();
-    }
-
-    public void Dispose()
-    {
-        GameOptionsController.Instance.SetTwitchEnable(false);
-        GameOptionsController.Instance.TwitchNickName = "";
-        GameOptionsController.Instance.TwitchOauth = "";
-        AppLoaderMainMenu.appLoaderAction = AppLoaderMainMenu.AppLoaderAction.OpenTitleMenu;
     }
 
     [Fact]
@@ -65,8 +62,8 @@ public class TwitchTests : IDisposable
 
         World.Step(120);
         Assert.Contains("EVENT ACTIVATED", World.Screen());
-        Assert.True(GameObject.Find("TwitchInteractionPanel/BgActive1").activeSelf);
-        Assert.False(GameObject.Find("TwitchInteractionPanel/BgActive0").activeSelf);
+        Assert.True(Active(1));
+        Assert.False(Active(0));
         Assert.Single(TriggerController.Instance.FiredEvents);
 
         // Votes in the pause are not counted.
@@ -76,7 +73,7 @@ public class TwitchTests : IDisposable
         World.Step(60);
         Assert.Contains(Vote, World.Screen());
         Assert.Equal(new[] { "0%", "0%", "0%" }, Percents());
-        Assert.False(GameObject.Find("TwitchInteractionPanel/BgActive1").activeSelf);
+        Assert.False(Active(1));
         Assert.Equal(3, Titles().Length);
     }
 
@@ -100,7 +97,7 @@ public class TwitchTests : IDisposable
         World.Step(120);
         Assert.Contains("EVENT ACTIVATED", World.Screen());
         Assert.Single(TriggerController.Instance.FiredEvents);
-        Assert.Equal(1, Enumerable.Range(0, 3).Count(i => GameObject.Find("TwitchInteractionPanel/BgActive" + i).activeSelf));
+        Assert.Equal(1, Enumerable.Range(0, 3).Count(i => Active(i)));
     }
 
     [Fact]

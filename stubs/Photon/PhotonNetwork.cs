@@ -80,9 +80,7 @@ public static class PhotonNetwork
             return null;
         }
 
-        GameObject go = (GameObject) Object.Instantiate(Resources.Load(prefabName));
-        go.transform.position = position;
-        return go;
+        return (GameObject) Object.Instantiate(Resources.Load(prefabName), position, rotation);
     }
 
     // Not Photon (for tests): a player on another machine has created the room with these properties.

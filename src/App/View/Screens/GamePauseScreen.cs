@@ -47,7 +47,7 @@ namespace App.View.Screens
         {
             GameController.Instance.Play();
             // The Escape that closed the pause must not open it again in the same frame.
-//X
+            GameController.Instance.IgnorePauseCheck = true;
             Hide();
         }
 

@@ -1,17 +1,23 @@
+using App.Core.ButtonsManager;
 using App.View;
+using Assets.Scripts.Controllers.Audio;
 using Assets.Scripts.Controllers.Engine;
 using Assets.Scripts.Controllers.Game;
+using Assets.Scripts.Controllers.Game.SaveGame;
 using Assets.Scripts.Core.Localization;
 using UnityEngine;
 
 namespace Assets.Scripts.View.Menu
 {
     /// <summary>
-    /// Chooses how two players play the saved level: on one machine, or online through the
-    /// Photon room, whose master client decides the level's seed.
+    /// Two players on the save's level: on one machine, or online through the Photon room, whose
+    /// master client decides the level's seed. Both are offered only when there is a save.
     /// </summary>
     public class MultiplayerMenu : MenuContext
     {
+        private GestureButton _localCoop;
+        private GestureButton _online;
+
         protected override string ViewPath()
         {
             return "menu/MultiplayerMenu";
@@ -19,13 +25,22 @@ namespace Assets.Scripts.View.Menu
 
         protected override void InitButtons()
         {
-            AddButton("LocalCoop", Lang.Transl("Local co-op"), OnLocalCoop);
-            AddButton("Online", Lang.Transl("Online"), OnOnline);
-            AddButton("Back", Lang.Transl("Back"), Back);
+            _localCoop = AddButton("LocalCoop", Lang.Transl("Local co-op").ToUpper(), OnLocalCoop);
+            _online = AddButton("Online", Lang.Transl("Online").ToUpper(), OnOnline);
+            AddButton("Back", Lang.Transl("Back").ToUpper(), Back);
+        }
+
+        protected override void OnShow()
+        {
+            bool saveExists = SaveGameController.Instance.SaveGameDataExists();
+            _localCoop.SetVisible(saveExists);
+            _online.SetVisible(saveExists);
+            SelectFirstActive();
         }
 
         public override void Back()
         {
+            DeselectButtons();
             Gui.TitleScrn.HideMultiplayerMenu();
         }
 
@@ -55,10 +70,18 @@ namespace Assets.Scripts.View.Menu
             StartSavedLevel();
         }
 
+        /// <summary>
+        /// As Continue does: the save's level is played, through the main menu scene.
+        /// </summary>
         private static void StartSavedLevel()
         {
+            SaveGameData saveGameData = SaveGameController.Instance.GetSaveGameData();
+            saveGameData.PlayedLevelNum = saveGameData.CurrentLevelNum;
+            SaveGameController.Instance.Save();
+
             AppLoaderMainMenu.appLoaderAction = AppLoaderMainMenu.AppLoaderAction.OpenGame;
             MenuInputManager.Instance.SetMenuContext(null);
+            AudioController.Instance.ResetController();
             Application.LoadLevel("MainMenu");
         }
     }

@@ -63,9 +63,11 @@ namespace Assets.Scripts.Controllers.Game.Twitch
                 return;
             }
 
+            // The first round starts on the next frame, unless the level disables the panel first.
             _link.MessageReceived += OnChatMessage;
+            _voting = false;
+            _framesLeft = 1;
             FrameCreator.AddNormal(OnFrame);
-            StartRound();
         }
 
         public void Disable()
