@@ -13,12 +13,13 @@ public class TwitchTests
     private const string Vote = "NEW EVENT, VOTE NOW!";
 
     // Twitch on with a 2 s vote and a 1 s pause, then the save's level through the main menu loader.
-    private static void EnterLevel(int levelNum, string nickName)
+    private static void EnterLevel(int levelNum, string nickName, bool expanded = false)
     {
         World.Start();
         GameOptionsController options = GameOptionsController.Instance;
         options.SetTwitchEnable(true);
         options.SetTwitchOfflineEnable(false);
+        options.SetTwitchExpandedMode(expanded);
         options.TwitchNickName = nickName;
         options.TwitchOauth = "oauth:abc";
         options.SetTwitchVoteDuration("00:02");
@@ -135,5 +136,17 @@ public class TwitchTests
 
         Assert.Null(GameObject.Find("TwitchInteractionPanel"));
         Assert.DoesNotContain(Vote, World.Screen());
+    }
+
+    [Fact]
+    public void ExpandedMode_ListsEachViewerSeenInChatOnce()
+    {
+        EnterLevel(1, "streamer", true);
+
+        TwitchIRC.ChatMessage("alice", "!1");
+        TwitchIRC.ChatMessage("bob", "hello");
+        TwitchIRC.ChatMessage("alice", "hi");
+        World.Step(1);
+        Assert.Contains("alice\nbob", World.Screen());
     }
 }

@@ -80,21 +80,24 @@ namespace UnityEngine
             Save();
         }
 
+        /// <summary>
+        /// A null key is kept as the empty key, so a save of options not loaded yet does not throw.
+        /// </summary>
         public static void SetInt(string key, int value)
         {
-            Values[key] = value;
+            Values[key ?? string.Empty] = value;
             Save();
         }
 
         public static void SetFloat(string key, float value)
         {
-            Values[key] = value;
+            Values[key ?? string.Empty] = value;
             Save();
         }
 
         public static void SetString(string key, string value)
         {
-            Values[key] = value;
+            Values[key ?? string.Empty] = value;
             Save();
         }
 
