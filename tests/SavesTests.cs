@@ -2,6 +2,7 @@ using System.IO;
 using Assets.Scripts.Controllers.Engine;
 using Assets.Scripts.Controllers.Game;
 using Assets.Scripts.Controllers.Game.SaveGame;
+using Assets.Scripts.Cutscene;
 using Assets.Scripts.Npc;
 using UnityEngine;
 using Xunit;
@@ -111,6 +112,19 @@ public class SavesTests
         PassCutscene("MeetingInWood");
         Assert.Equal(22, GameController.Instance.currentLevelNum);
         Assert.Equal(22, Save().PlayedLevelNum);
+    }
+
+    [Fact]
+    public void CutsceneFromTheCutscenesMenu_ReturnsToTheTitleScreen()
+    {
+        World.Start();
+        EnterPointCutscene.Cutscene = CutsceneController.CutscenesEn.Halloween;
+
+        GameController.Instance.CutsceneFromMenu();
+
+        PassCutscene("Halloween");
+        Assert.Equal(AppLoaderMainMenu.AppLoaderAction.OpenTitleMenu, AppLoaderMainMenu.appLoaderAction);
+        Assert.Contains("NEW GAME", World.Screen());
     }
 
     [Fact]
