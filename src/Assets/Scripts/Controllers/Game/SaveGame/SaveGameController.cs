@@ -5,7 +5,7 @@ namespace Assets.Scripts.Controllers.Game.SaveGame
 {
     /// <summary>
     /// Keeps the one save file, "savegame.txt" under the persistent data folder. The file is read
-    /// on first use (again only when the data folder changes), and written by Save.
+    /// on first use, when it exists, and written by Save.
     /// </summary>
     public class SaveGameController
     {
@@ -15,7 +15,7 @@ namespace Assets.Scripts.Controllers.Game.SaveGame
         private static SaveGameController instance = new SaveGameController();
 
         private SaveGameData saveGameData;
-        private string loadedFolder;
+        private bool loaded;
 
         public static SaveGameController Instance
         {
@@ -32,10 +32,9 @@ namespace Assets.Scripts.Controllers.Game.SaveGame
         /// </summary>
         public SaveGameData GetSaveGameData()
         {
-            if (loadedFolder != Application.persistentDataPath)
+            if (!loaded)
             {
-                loadedFolder = Application.persistentDataPath;
-                saveGameData = null;
+                loaded = true;
                 if (File.Exists(SavePath(SaveFileName)))
                 {
                     saveGameData = SaveGameData.FromLines(File.ReadAllLines(SavePath(SaveFileName)));
@@ -47,7 +46,7 @@ namespace Assets.Scripts.Controllers.Game.SaveGame
 
         public void CreateNewSaveGameData()
         {
-            GetSaveGameData();
+            loaded = true;
             saveGameData = new SaveGameData();
         }
 
