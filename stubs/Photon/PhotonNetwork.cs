@@ -89,16 +89,4 @@ public static class PhotonNetwork
         _serverRoom = new Room(new PhotonPlayer());
         _serverRoom.SetCustomProperties(roomProperties);
     }
-
-    // Not Photon (for tests): the server has no room and the local player is offline.
-    public static void Reset()
-    {
-        if (room != null)
-        {
-            LeaveRoom();
-        }
-
-        _serverRoom = null;
-        _connected = false;
-    }
 }
