@@ -34,7 +34,7 @@ namespace Assets.Scripts.Controllers.Npc
                 return list;
             }
 
-            foreach (NpcBase npc in container.GetComponentsInChildren<NpcBase>())
+            foreach (NpcBase npc in container.GetComponentsInChildren<NpcBase>(false))
             {
                 list.Add(npc);
             }

@@ -66,11 +66,6 @@ namespace Holoville.HOTween
             }
         }
 
-        public bool isComplete
-        {
-            get { return frame >= frames; }
-        }
-
         public void Kill()
         {
             killed = true;
@@ -107,14 +102,6 @@ namespace Holoville.HOTween
                 Color a = (Color)from;
                 Color b = (Color)to;
                 return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-            }
-            if (to is Vector3)
-            {
-                return (Vector3)from + ((Vector3)to - (Vector3)from) * t;
-            }
-            if (to is float)
-            {
-                return (float)from + ((float)to - (float)from) * t;
             }
             return t >= 1 ? to : from;
         }

@@ -14,11 +14,6 @@ namespace InControl
             get { return pressedFrame == Time.frameCount; }
         }
 
-        public bool IsPressed
-        {
-            get { return WasPressed; }
-        }
-
         public void Press()
         {
             pressedFrame = Time.frameCount + 1;
@@ -29,12 +24,8 @@ namespace InControl
     {
         public readonly InputControl Action1 = new InputControl();
         public readonly InputControl Action2 = new InputControl();
-        public readonly InputControl Action3 = new InputControl();
-        public readonly InputControl Action4 = new InputControl();
         public readonly InputControl DPadUp = new InputControl();
         public readonly InputControl DPadDown = new InputControl();
-        public readonly InputControl DPadLeft = new InputControl();
-        public readonly InputControl DPadRight = new InputControl();
         public readonly InputControl Menu = new InputControl();
 
         public bool MenuWasPressed

@@ -49,7 +49,6 @@ namespace UnityEngine
             pendingLevel = null;
             fixedTime = 0;
             Time.frameCount = 0;
-            Time.time = 0;
             Application.persistentDataPath = dataPath;
             PlayerPrefs.Reload();
         }
@@ -132,7 +131,6 @@ namespace UnityEngine
             textNow = textNext;
             textNext = string.Empty;
             Time.frameCount++;
-            Time.time += Time.deltaTime;
             try
             {
                 fixedTime += Time.deltaTime;
@@ -207,7 +205,6 @@ namespace UnityEngine
                 Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
                 return;
             }
-            Application.loadedLevelName = name;
             build();
         }
 
@@ -424,7 +421,6 @@ namespace UnityEngine
             GameObject copy = new GameObject(source.name, true);
             copy.isAsset = false;
             copy.tag = source.tag;
-            copy.layer = source.layer;
             copy.SetActive(source.activeSelf);
             copy.transform.localPosition = source.transform.localPosition;
             copy.transform.localScale = source.transform.localScale;

@@ -57,16 +57,6 @@ namespace UnityEngine
             Engine.Destroy(obj);
         }
 
-        public static void Destroy(Object obj, float delay)
-        {
-            Engine.Destroy(obj);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            Engine.Destroy(obj);
-        }
-
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? ((Component)obj).gameObject;
@@ -124,12 +114,6 @@ namespace UnityEngine
             set { owner.name = value; }
         }
 
-        public string tag
-        {
-            get { return owner.tag; }
-            set { owner.tag = value; }
-        }
-
         public T GetComponent<T>() where T : class
         {
             return owner.GetComponent<T>();
@@ -138,11 +122,6 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             return owner.GetComponent(type);
-        }
-
-        public T GetComponentInChildren<T>() where T : class
-        {
-            return owner.GetComponentInChildren<T>();
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class
@@ -178,9 +157,5 @@ namespace UnityEngine
 
     public partial class MonoBehaviour : Behaviour
     {
-        public void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 }

@@ -14,11 +14,6 @@ namespace UnityEngine
             Write(message == null ? "Null" : message.ToString());
         }
 
-        public static void LogWarning(object message)
-        {
-            Write("Warning: " + message);
-        }
-
         public static void LogError(object message)
         {
             Write("Error: " + message);
@@ -38,8 +33,6 @@ namespace UnityEngine
     {
         public static float deltaTime = 1f / 60f;
         public static float fixedDeltaTime = 0.02f;
-        public static float timeScale = 1f;
-        public static float time;
         public static int frameCount;
     }
 
@@ -58,19 +51,9 @@ namespace UnityEngine
             return Engine.keysNow.Contains(key);
         }
 
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return false;
-        }
-
         public static bool anyKeyDown
         {
             get { return Engine.keysNow.Count > 0 || Engine.textNow.Length > 0; }
-        }
-
-        public static bool anyKey
-        {
-            get { return anyKeyDown; }
         }
 
         public static string inputString
@@ -81,23 +64,12 @@ namespace UnityEngine
 
     public enum SystemLanguage
     {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
-        Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
-        Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
-        Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, Unknown
-    }
-
-    public enum RuntimePlatform
-    {
-        WindowsPlayer, OSXPlayer, LinuxPlayer
+        English, French, German, Japanese, Romanian, Russian, Spanish, Turkish, Ukrainian, Unknown
     }
 
     public static partial class Application
     {
         public static string persistentDataPath = ".";
-        public static string loadedLevelName = string.Empty;
-        public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
-        public static bool isEditor = false;
 
         public static void LoadLevel(string name)
         {
@@ -123,12 +95,12 @@ namespace UnityEngine
             get
             {
                 string lang = (Environment.GetEnvironmentVariable("LANG") ?? string.Empty).ToLowerInvariant();
-                string[] codes = { "en", "ru", "de", "ro", "es", "fr", "uk", "ja", "tr", "it", "pl", "pt" };
+                string[] codes = { "en", "ru", "de", "ro", "es", "fr", "uk", "ja", "tr" };
                 SystemLanguage[] languages =
                 {
                     SystemLanguage.English, SystemLanguage.Russian, SystemLanguage.German, SystemLanguage.Romanian,
                     SystemLanguage.Spanish, SystemLanguage.French, SystemLanguage.Ukrainian, SystemLanguage.Japanese,
-                    SystemLanguage.Turkish, SystemLanguage.Italian, SystemLanguage.Polish, SystemLanguage.Portuguese
+                    SystemLanguage.Turkish
                 };
                 for (int i = 0; i < codes.Length; i++)
                 {
@@ -189,14 +161,8 @@ namespace UnityEngine
 
         public static void IgnoreLayerCollision(int layer1, int layer2)
         {
-            IgnoreLayerCollision(layer1, layer2, true);
-        }
-
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
-        {
             KeyValuePair<int, int> pair = new KeyValuePair<int, int>(Math.Min(layer1, layer2), Math.Max(layer1, layer2));
-            IgnoredLayers.Remove(pair);
-            if (ignore)
+            if (!IgnoredLayers.Contains(pair))
             {
                 IgnoredLayers.Add(pair);
             }

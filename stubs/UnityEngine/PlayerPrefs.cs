@@ -18,7 +18,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// File lines: type (int, float or string), key and value, separated by tabs; "\n", "\t" and "\\" escaped.
+        /// File lines: type (int or string), key and value, separated by tabs; "\n", "\t" and "\\" escaped.
         /// </summary>
         internal static void Reload()
         {
@@ -39,10 +39,6 @@ namespace UnityEngine
                 if (parts[0] == "int")
                 {
                     values[key] = int.Parse(value, CultureInfo.InvariantCulture);
-                }
-                else if (parts[0] == "float")
-                {
-                    values[key] = float.Parse(value, CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -74,22 +70,10 @@ namespace UnityEngine
             Save();
         }
 
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-
         /// <summary>
         /// A null key is kept as the empty key, so a save of options not loaded yet does not throw.
         /// </summary>
         public static void SetInt(string key, int value)
-        {
-            Values[key ?? string.Empty] = value;
-            Save();
-        }
-
-        public static void SetFloat(string key, float value)
         {
             Values[key ?? string.Empty] = value;
             Save();
@@ -110,12 +94,6 @@ namespace UnityEngine
             return Values.TryGetValue(key, out value) && value is int ? (int)value : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            object value;
-            return Values.TryGetValue(key, out value) && value is float ? (float)value : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             object value;
@@ -127,7 +105,7 @@ namespace UnityEngine
             StringBuilder text = new StringBuilder();
             foreach (KeyValuePair<string, object> pair in Values)
             {
-                string type = pair.Value is int ? "int" : (pair.Value is float ? "float" : "string");
+                string type = pair.Value is int ? "int" : "string";
                 string value = Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
                 text.Append(type + "\t" + Escape(pair.Key) + "\t" + Escape(value) + "\n");
             }

@@ -139,12 +139,6 @@ namespace UnityEngine
             {
                 return Enum.Parse(type, text);
             }
-            if (type == typeof(Vector2) || type == typeof(Vector3))
-            {
-                string[] xyz = text.Split(',');
-                Vector3 v = new Vector3(ParseFloat(xyz[0]), ParseFloat(xyz[1]), xyz.Length > 2 ? ParseFloat(xyz[2]) : 0);
-                return type == typeof(Vector2) ? (object)(Vector2)v : v;
-            }
             return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
 
