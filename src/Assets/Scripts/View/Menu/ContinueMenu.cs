@@ -51,7 +51,14 @@ namespace Assets.Scripts.View.Menu
         {
             GameController.Instance.GameType = GameController.GameTypeE.SinglePlayer;
             GameController.Instance.localPlayersTypes[1] = NpcStatusData.PlayerTypeE.Common;
+            StartSavedLevel();
+        }
 
+        /// <summary>
+        /// Plays the save's level through the main menu scene (also used by the multiplayer menu).
+        /// </summary>
+        public static void StartSavedLevel()
+        {
             SaveGameData saveGameData = SaveGameController.Instance.GetSaveGameData();
             saveGameData.PlayedLevelNum = saveGameData.CurrentLevelNum;
             SaveGameController.Instance.Save();

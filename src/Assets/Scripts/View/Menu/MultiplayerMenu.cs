@@ -47,7 +47,7 @@ namespace Assets.Scripts.View.Menu
         private void OnLocalCoop()
         {
             GameController.Instance.GameType = GameController.GameTypeE.LocalCoop;
-            StartSavedLevel();
+            ContinueMenu.StartSavedLevel();
         }
 
         private void OnOnline()
@@ -67,22 +67,7 @@ namespace Assets.Scripts.View.Menu
             }
 
             GameController.Instance.GameType = GameController.GameTypeE.Multiplayer;
-            StartSavedLevel();
-        }
-
-        /// <summary>
-        /// As Continue does: the save's level is played, through the main menu scene.
-        /// </summary>
-        private static void StartSavedLevel()
-        {
-            SaveGameData saveGameData = SaveGameController.Instance.GetSaveGameData();
-            saveGameData.PlayedLevelNum = saveGameData.CurrentLevelNum;
-            SaveGameController.Instance.Save();
-
-            AppLoaderMainMenu.appLoaderAction = AppLoaderMainMenu.AppLoaderAction.OpenGame;
-            MenuInputManager.Instance.SetMenuContext(null);
-            AudioController.Instance.ResetController();
-            Application.LoadLevel("MainMenu");
+            ContinueMenu.StartSavedLevel();
         }
     }
 }
