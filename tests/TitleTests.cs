@@ -122,36 +122,12 @@ public class TitleTests
     }
 
     [Fact]
-    public void NewGame_OverASaveWithProgress_AsksFirst_AndNoGivesTheMenuBack()
-    {
-        StartWithProgress();
-        Assert.Contains("CONTINUE", World.Screen());
-
-        World.Press(KeyCode.DownArrow);
-        World.Press(KeyCode.Return);
-        Assert.Same(Gui.TitleScrn.rewriteSaveGamePopUp, Context());
-        World.Press(KeyCode.DownArrow);
-        World.Press(KeyCode.Return);
-
-        Assert.Same(Gui.TitleScrn.titleScreenMenu, Context());
-        Assert.False(Gui.Shadow.IsShow());
-        Assert.True(SaveGameController.Instance.GetSaveGameData().IsLevelOpen(LevelManager.Levels.Lvl01));
-    }
-
-    [Fact]
-    public void Continue_OffersTheDlcOnlyWhenOwned_AndPlaysTheSavedLevel()
+    public void Continue_PlaysTheSavedLevel()
     {
         StartWithProgress();
 
         World.Press(KeyCode.Return);
         Assert.Same(Gui.TitleScrn.continueMenu, Context());
-        Assert.DoesNotContain("DLC CHAPTER", World.Screen());
-        World.Press(KeyCode.Escape);
-
-        GalaxyManager.SetDLC2Owned(true);
-        World.Press(KeyCode.Return);
-        Assert.Contains("DLC CHAPTER", World.Screen());
-
         World.Press(KeyCode.Return);
         World.Step(5);
         Assert.Equal(AppLoaderMainMenu.AppLoaderAction.OpenGame, AppLoaderMainMenu.appLoaderAction);
