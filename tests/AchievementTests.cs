@@ -43,25 +43,26 @@ public class AchievementTests
     [Fact]
     public void FirstLevel_UnlocksStartAchievement_PopUp_File_Event_AndDoneAfterRestart()
     {
+        GOGStatsAndAchievements.GOGAchievement_t first = GOGUserStats.gog_Achievements[0];
         World.Start();
         World.Press(KeyCode.Return);
         World.Step(2);
         World.Press(KeyCode.Space);
         World.Step(3);
 
-        Assert.Contains("Start Party Hard", World.Screen());
-        Assert.True(World.Logged("completeAchievement achievement=ACH_START_PARTY_HARD"));
+        Assert.Contains(first.name, World.Screen());
+        Assert.True(World.Logged("completeAchievement achievement=" + first.id));
         Assert.True(File.Exists(Path.Combine(World.DataPath, "stnemeveihca.gd")));
         World.Step(180);
-        Assert.DoesNotContain("Start Party Hard", World.Screen());
+        Assert.DoesNotContain(first.name, World.Screen());
 
         World.Restart();
-        Assert.True(Done(Gog.AchievementGOG.ACH_START_PARTY_HARD));
+        Assert.True(Done(first.id));
         World.Press(KeyCode.DownArrow);
         World.Press(KeyCode.DownArrow);
         World.Press(KeyCode.DownArrow);
         World.Press(KeyCode.Return);
-        Assert.Contains("Start Party Hard - Start Party Hard  1/1  DONE", World.Screen());
+        Assert.Contains(first.name + " - " + first.description + "  1/1  DONE", World.Screen());
     }
 
     [Fact]
