@@ -40,10 +40,5 @@ namespace Assets.Scripts.Core
                 _shadow.Commit();
             }
         }
-
-        public string GetText()
-        {
-            return _label.text;
-        }
     }
 }
