@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using App.Core.ButtonsManager;
-using App.View;
-using Assets.Scripts.Controllers.Engine;
 using Assets.Scripts.Controllers.Game;
 using Assets.Scripts.Controllers.Game.SaveGame;
 using Assets.Scripts.Core.GameObjectManager;
@@ -16,7 +14,7 @@ namespace Assets.Scripts.View.Menu
     /// menu. The intro is reached by any save, and the cutscene after a level once the level
     /// after it is open.
     /// </summary>
-    public class CutscenesMenu : MenuContext
+    public class CutscenesMenu : TitleSubMenu
     {
         private const float RowHeight = 12f;
 
@@ -40,7 +38,6 @@ namespace Assets.Scripts.View.Menu
         };
 
         private GameObject _list;
-        private GestureButton _back;
         private List<GestureButton> _entries = new List<GestureButton>();
 
         protected override string ViewPath()
@@ -66,7 +63,7 @@ namespace Assets.Scripts.View.Menu
                 _entries.Add(AddButton(row.name, Lang.Transl(cutscene.ToString()), () => OnCutscene(cutscene)));
             }
 
-            _back = AddButton("Back", Lang.Transl("Back").ToUpper(), Back);
+            AddButton("Back", Lang.Transl("Back").ToUpper(), Back);
         }
 
         protected override void OnShow()
@@ -76,27 +73,6 @@ namespace Assets.Scripts.View.Menu
             {
                 _entries[i].SetVisible(saveGameData != null && saveGameData.IsLevelOpen(Reached[i].Value));
             }
-        }
-
-        /// <summary>
-        /// Takes the title menu's place and the menu input, as TitleScreen does for its menus.
-        /// </summary>
-        public void Open()
-        {
-            MenuInputManager.Instance.SetMenuContext(this);
-
-            Gui.TitleScrn.titleScreenMenu.Hide();
-            Show();
-            SelectFirstActive();
-        }
-
-        public override void Back()
-        {
-            MenuInputManager.Instance.SetMenuContext(Gui.TitleScrn.titleScreenMenu);
-
-            Gui.TitleScrn.titleScreenMenu.Show();
-            Hide();
-            DeselectButtons();
         }
 
         private void OnCutscene(CutsceneController.CutscenesEn cutscene)
