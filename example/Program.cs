@@ -51,7 +51,7 @@ public static class Program
                     Engine.Step();
                     break;
                 case "screen":
-                    foreach (string text in Engine.ScreenTexts())
+                    foreach (string text in Engine.ScreenTexts(true))
                     {
                         Console.WriteLine("| " + text.Replace("\n", "\n| "));
                     }

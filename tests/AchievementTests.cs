@@ -94,6 +94,34 @@ public class AchievementTests
     }
 
     [Fact]
+    public void LastOfTheOtherAchievements_UnlocksCompleteAll_OnTheNextFrame_ShownAsDone()
+    {
+        World.Start();
+        foreach (GOGStatsAndAchievements.GOGAchievement_t a in GOGUserStats.gog_Achievements)
+        {
+            if (a.id != Gog.AchievementGOG.ACH_ESCAPE_FROM_COP && a.id != Gog.AchievementGOG.ACH_COMPLETE_ALL_ACHIEVEMENTS)
+            {
+                GOGUserStats.SetAchievement(a.id.ToString());
+            }
+        }
+        GOGUserStats.StoreStats();
+        World.Restart();
+        World.Step(2);
+        Assert.False(Done(Gog.AchievementGOG.ACH_COMPLETE_ALL_ACHIEVEMENTS));
+
+        AchievementController.Instance.ProcessAchievement(Gog.EClientGameState.EscapeFromCop);
+        World.Step(2);
+
+        Assert.True(Done(Gog.AchievementGOG.ACH_COMPLETE_ALL_ACHIEVEMENTS));
+        World.Step(200);
+        World.Press(KeyCode.DownArrow);
+        World.Press(KeyCode.DownArrow);
+        World.Press(KeyCode.DownArrow);
+        World.Press(KeyCode.Return);
+        Assert.Contains("Lol, Really? - Complete all achievements  25/25  DONE", World.Screen());
+    }
+
+    [Fact]
     public void FinishLevel_CountsOnlyLevelsPassedWithoutTraps()
     {
         World.Start();

@@ -111,9 +111,10 @@ public class LevelTests
     }
 
     [Fact]
-    public void LastPlayerDies_DeadMessageWithKilledOfTotal_KeyReloads()
+    public void LastPlayerDies_DeadMessageWithKilledOfTotal_KeyReloadsWithScore0()
     {
         StartLevel(0);
+        Game.AddScore(220);
         Guests()[0].Kill();
         Game.AddKilled();
         Guests()[1].Kill();
@@ -136,7 +137,25 @@ public class LevelTests
 
         Assert.True(oldRoot == null);
         Assert.DoesNotContain("YOU ARE DEAD", World.Screen());
+        Assert.DoesNotContain("220", World.Screen());
         Assert.Contains("0", World.Screen());
+    }
+
+    [Fact]
+    public void NewspaperTip_ShowsItsText_HideAndAReloadHideIt()
+    {
+        StartLevel(0);
+
+        Game.SetNewsPaperTip(NewspaperMessage.NewsTipE.HideTheBodies);
+        Game.ShowNewsPaperTip();
+        Assert.Contains("HideTheBodies", World.Screen());
+        Game.HideNewsPaperTip();
+        Assert.DoesNotContain("HideTheBodies", World.Screen());
+
+        Game.ShowNewsPaperTip();
+        Game.ReloadLevel(false);
+        World.Step(100);
+        Assert.DoesNotContain("HideTheBodies", World.Screen());
     }
 
     [Fact]

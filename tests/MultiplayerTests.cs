@@ -2,6 +2,7 @@ using App.View;
 using Assets.Scripts.Controllers.Engine;
 using Assets.Scripts.Controllers.Game;
 using Assets.Scripts.Controllers.Game.SaveGame;
+using Assets.Scripts.Controllers.Npc;
 using UnityEngine;
 using Xunit;
 
@@ -51,6 +52,27 @@ public class MultiplayerTests
     }
 
     [Fact]
+    public void Online_Master_StartsTheNpcsOnce_WhenTheOtherPlayerIsReadyAndLoaded()
+    {
+        PlayOnline();
+        World.Step(95);
+        Assert.False(NpcController.BehaviorStarted);
+
+        PhotonPlayer other = PhotonNetwork.JoinRemotePlayer();
+        other.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { "ready", 1 } });
+        World.Step(2);
+        Assert.False(NpcController.BehaviorStarted);
+
+        other.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { "SlRd", 1 } });
+        World.Step();
+        Assert.True(NpcController.BehaviorStarted);
+
+        NpcController.BehaviorStarted = false;
+        World.Step(2);
+        Assert.False(NpcController.BehaviorStarted);
+    }
+
+    [Fact]
     public void Online_SecondPlayer_JoinsTheRoom_TakesItsSeed_AndReportsLoaded()
     {
         var roomProperties = new ExitGames.Client.Photon.Hashtable();
@@ -75,7 +97,7 @@ public class MultiplayerTests
     }
 
     [Fact]
-    public void QuittingTheOnlineLevel_LeavesTheRoom_BackToTitle()
+    public void QuittingTheOnlineLevel_LeavesTheRoom_BackToTitle_NextLevelIsSinglePlayer()
     {
         PlayOnline();
         World.Step(95);
@@ -90,6 +112,18 @@ public class MultiplayerTests
         Assert.False(PhotonNetwork.isMasterClient);
         Assert.Null(PhotonNetwork.player.customProperties["ready"]);
         Assert.True(Gui.TitleScrn.IsShow());
+
+        // Continue, Bonus chapter, past its cutscene.
+        World.Press(KeyCode.Return);
+        World.Press(KeyCode.DownArrow);
+        World.Press(KeyCode.Return);
+        World.Step(2);
+        World.Press(KeyCode.Space);
+        World.Step(3);
+
+        Assert.Equal(GameController.GameTypeE.SinglePlayer, GameController.Instance.GameType);
+        Assert.Equal(21, GameController.Instance.currentLevelNum);
+        Assert.False(World.Logged("Failed to Instantiate"));
     }
 
     [Fact]

@@ -41,6 +41,8 @@ public class OptionsTests
         Press(KeyCode.DownArrow, KeyCode.Return, KeyCode.DownArrow, KeyCode.Return);
         Assert.Contains("Change language? Русский", World.Screen());
         Press(KeyCode.Return, KeyCode.Escape);
+        Assert.Contains("НОВАЯ ИГРА", World.Screen());
+        Assert.Contains("ENTER - ВЫБРАТЬ", World.Screen());
 
         // Twitch: vote duration 01:00 -> 01:30.
         Press(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Return);
@@ -62,6 +64,7 @@ public class OptionsTests
         Assert.Equal("ru", Options.Language);
         Assert.Equal("01:30", Options.GetTwitchVoteDuration());
         Assert.True(World.Logged("Screen.SetResolution 1920x1080 fullscreen=off"));
+        Assert.True(World.Logged("PlayAudio Menu Audio/Remastered/Night Shift Redux loop volume=0"));
 
         OpenOptions();
         World.Press(KeyCode.Return);

@@ -78,7 +78,7 @@ public class SavesTests
     }
 
     [Fact]
-    public void BonusChapter_StartsLevel21_WithHellsingInSlot1_AfterVanKiller()
+    public void BonusChapter_StartsLevel21_WithHellsingInSlot1_AfterVanKiller_ThenStoryGoesOnAtItsLevel()
     {
         StartWithProgress();
 
@@ -90,6 +90,22 @@ public class SavesTests
         Assert.Equal(21, GameController.Instance.currentLevelNum);
         Assert.Equal(NpcStatusData.PlayerTypeE.Hellsing, GameController.Instance.localPlayersTypes[1]);
         Assert.True(World.Logged("_instance.currentLevelNum=21"));
+        Assert.True(World.Logged("PlayAudio Ambients Audio/Ambients/Level21"));
+        Assert.True(World.Logged("startLevel level=21 character=Hellsing"));
+
+        // Pause, Quit, then Continue, Continue story: level 1, the highest open one of the story.
+        World.Press(KeyCode.Escape);
+        World.Press(KeyCode.DownArrow);
+        World.Press(KeyCode.DownArrow);
+        World.Press(KeyCode.Return);
+        World.Step(60);
+        World.Press(KeyCode.Return);
+        World.Press(KeyCode.Return);
+        World.Step(3);
+
+        Assert.Equal(1, GameController.Instance.currentLevelNum);
+        Assert.True(World.Logged("PlayAudio Ambients Audio/Ambients/Level1"));
+        Assert.True(World.Logged("startLevel level=1 character=Common"));
     }
 
     [Fact]

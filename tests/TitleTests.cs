@@ -31,7 +31,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void Start_ListsEntries_StoreButton_AndVersion_WithoutContinue()
+    public void Start_ListsEntries_StoreButton_AndVersion_WithoutContinue_SelectionMoves()
     {
         World.Start();
 
@@ -42,6 +42,12 @@ public class TitleTests
         }
         Assert.DoesNotContain("CONTINUE", screen);
         Assert.Same(Gui.TitleScrn.titleScreenMenu, Context());
+
+        // The selected entry is drawn blue, the others green.
+        Assert.Contains("NEW GAME (rgb 0.33 0.62 0.95)", Engine.ScreenTexts(true));
+        World.Press(KeyCode.DownArrow);
+        Assert.Contains("NEW GAME (rgb 0.42 0.85 0.38)", Engine.ScreenTexts(true));
+        Assert.Contains("MULTIPLAYER (rgb 0.33 0.62 0.95)", Engine.ScreenTexts(true));
     }
 
     [Fact]

@@ -83,6 +83,14 @@ public static class PhotonNetwork
         return (GameObject) Object.Instantiate(Resources.Load(prefabName), position, rotation);
     }
 
+    // Not Photon (for tests): a player on another machine joins the room.
+    public static PhotonPlayer JoinRemotePlayer()
+    {
+        PhotonPlayer remote = new PhotonPlayer();
+        _serverRoom.Join(remote);
+        return remote;
+    }
+
     // Not Photon (for tests): a player on another machine has created the room with these properties.
     public static void HostRemoteRoom(Hashtable roomProperties)
     {

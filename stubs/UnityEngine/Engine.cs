@@ -3,6 +3,7 @@
 // scenes the host registers, keys pressed for one frame, taps, and the list of texts on screen.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 
 namespace UnityEngine
@@ -84,9 +85,10 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// What is drawn: the committed text of every active text mesh, in tree order.
+        /// What is drawn: the committed text of every active text mesh, in tree order; with colours, a text not
+        /// drawn in white is followed by its colour as (rgb R G B).
         /// </summary>
-        public static List<string> ScreenTexts()
+        public static List<string> ScreenTexts(bool withColors = false)
         {
             List<string> texts = new List<string>();
             foreach (GameObject go in SceneObjects())
@@ -99,7 +101,9 @@ namespace UnityEngine
                 {
                     if (mesh.enabled && !string.IsNullOrEmpty(mesh.DrawnText))
                     {
-                        texts.Add(mesh.DrawnText);
+                        Color c = mesh.color;
+                        bool white = c.r == 1f && c.g == 1f && c.b == 1f;
+                        texts.Add(mesh.DrawnText + (withColors && !white ? string.Format(CultureInfo.InvariantCulture, " (rgb {0:0.##} {1:0.##} {2:0.##})", c.r, c.g, c.b) : string.Empty));
                     }
                 }
             }

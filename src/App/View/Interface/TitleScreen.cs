@@ -227,6 +227,17 @@ namespace App.View.Interface
             MenuInputManager.Instance.SetMenuContext(titleScreenMenu);
         }
 
+        /// <summary>
+        /// Writes the title screen's entries, hint signs and store label again in the language
+        /// now in use.
+        /// </summary>
+        public void UpdateLanguage()
+        {
+            titleScreenMenu.Show();
+            infoSignController.UpdatePlayAnimation();
+            new TKText(buttonSteamPH2, false).SetText(Lang.Transl("Steam").ToUpper());
+        }
+
         public void PlayCurrentInputSignAnimation()
         {
             infoSignController.UpdatePlayAnimation();

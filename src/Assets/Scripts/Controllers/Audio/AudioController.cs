@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Assets.Scripts.Controllers.Engine;
-using Assets.Scripts.Controllers.Game;
+using Assets.Scripts.Controllers.Game.SaveGame;
 using UnityEngine;
 
 namespace Assets.Scripts.Controllers.Audio
@@ -164,7 +164,7 @@ namespace Assets.Scripts.Controllers.Audio
 
         public string[] GetAmbientAcordingLevel()
         {
-            return new[] { "Audio/Ambients/Level" + GameController.Instance.currentLevelNum };
+            return new[] { "Audio/Ambients/Level" + SaveGameController.Instance.GetSaveGameData().PlayedLevelNum };
         }
 
         private void Stop(ChannelTypeE channelType)

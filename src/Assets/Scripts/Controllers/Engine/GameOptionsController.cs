@@ -633,6 +633,7 @@ namespace Assets.Scripts.Controllers.Engine
 
 			// Writes the loaded values back, so defaults picked on first run are stored at once.
 			UpdateGameOptions();
+            ChangeAudioSetting();
         }
 
         public void SaveGameOptions()

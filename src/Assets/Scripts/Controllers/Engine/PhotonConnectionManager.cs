@@ -22,11 +22,15 @@ namespace Assets.Scripts.Controllers.Engine
             }
         }
 
+        /// <summary>
+        /// Leaves the room; the levels after it are played by one player.
+        /// </summary>
         public void QuitRoom()
         {
             if (PhotonNetwork.room != null)
             {
                 PhotonNetwork.LeaveRoom();
+                Game.GameController.Instance.GameType = Game.GameController.GameTypeE.SinglePlayer;
             }
         }
     }

@@ -267,6 +267,7 @@ namespace Assets.Scripts.Controllers.Game
             _instance.GameMessageTriggered = false;
 
             Instance._score = 0;
+            _instance.MainScreenScore.UpdateScore();
             Instance._killed = 0;
             Instance.TimeScore = 3000;
             Instance.CopMaxChaseTimer = 300;
@@ -386,7 +387,7 @@ namespace Assets.Scripts.Controllers.Game
             GameOptionsController.Instance.CheckFullscreen();
             _instance.RESTART_STR = Lang.Transl("RESTART").ToUpper();
 
-            GameAnalyticsController.StartLevelEvent(_instance.currentLevelNum, currentPlayerType, ScoreGui.GetTotalNpcCount());
+            GameAnalyticsController.StartLevelEvent(_instance.currentLevelNum, Instance.localPlayersTypes[1], ScoreGui.GetTotalNpcCount());
 
             if (LevelManager.CompareToStatus(_instance.currentLevelNum, LevelManager.LevelStatusE.TutorialLevel))
             {
@@ -1933,8 +1934,16 @@ namespace Assets.Scripts.Controllers.Game
 
         }
 
+        /// <summary>
+        /// On the Photon master, starts the NPC behaviours once every player is ready.
+        /// </summary>
         static void NormalUpdate()
         {
+            if (PhotonNetwork.player.isMasterClient && CheckAllPlayersAreConnected())
+            {
+                FrameCreator.RemoveNormal(NormalUpdate);
+                NpcController.StartBehaviorAllNpc();
+            }
         }
     }
 }

@@ -9,9 +9,15 @@ namespace Assets.Scripts.Controllers.Game
     /// </summary>
     public class NewspaperMessage
     {
+        /// <summary>
+        /// A tip's name is its English text key.
+        /// </summary>
         public enum NewsTipE
         {
-            None
+            None,
+            HideTheBodies,
+            TrapsLookLikeAccidents,
+            WitnessesCallThePolice
         }
 
         private GameObject _window;

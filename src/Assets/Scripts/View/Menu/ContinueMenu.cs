@@ -45,12 +45,19 @@ namespace Assets.Scripts.View.Menu
         }
 
         /// <summary>
-        /// Plays the save's level as the common character, through the main menu scene.
+        /// Plays the save's level as the common character, through the main menu scene. After
+        /// the bonus or DLC chapter that is the story level the save has reached.
         /// </summary>
         private void OnStory()
         {
             GameController.Instance.GameType = GameController.GameTypeE.SinglePlayer;
             GameController.Instance.localPlayersTypes[1] = NpcStatusData.PlayerTypeE.Common;
+            SaveGameData saveGameData = SaveGameController.Instance.GetSaveGameData();
+            if (saveGameData.CurrentLevelNum > (int) LevelManager.Levels.Lvl13)
+            {
+                saveGameData.CurrentLevelNum = saveGameData.GetStoryLevelNum();
+            }
+
             StartSavedLevel();
         }
 

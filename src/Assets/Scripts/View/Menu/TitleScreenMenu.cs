@@ -13,6 +13,10 @@ namespace Assets.Scripts.View.Menu
     /// </summary>
     public class TitleScreenMenu : MenuContext
     {
+        // The text keys of the entries, in the order InitButtons adds them.
+        private static readonly string[] LabelKeys =
+            { "Continue", "New game", "Multiplayer", "Options", "Achievements", "Cutscenes", "Credits", "Quit" };
+
         private GestureButton _continue;
 
         protected override string ViewPath()
@@ -22,21 +26,27 @@ namespace Assets.Scripts.View.Menu
 
         protected override void InitButtons()
         {
-            _continue = AddButton("Continue", Lang.Transl("Continue").ToUpper(), OnContinue);
-            AddButton("NewGame", Lang.Transl("New game").ToUpper(), OnNewGame);
-            AddButton("Multiplayer", Lang.Transl("Multiplayer").ToUpper(), OnMultiplayer);
-            AddButton("Options", Lang.Transl("Options").ToUpper(), OnOptions);
-            AddButton("Achievements", Lang.Transl("Achievements").ToUpper(), OnAchievements);
-            AddButton("Cutscenes", Lang.Transl("Cutscenes").ToUpper(), OnCutscenes);
-            AddButton("Credits", Lang.Transl("Credits").ToUpper(), OnCredits);
-            AddButton("Quit", Lang.Transl("Quit").ToUpper(), OnQuit);
+            _continue = AddButton("Continue", string.Empty, OnContinue);
+            AddButton("NewGame", string.Empty, OnNewGame);
+            AddButton("Multiplayer", string.Empty, OnMultiplayer);
+            AddButton("Options", string.Empty, OnOptions);
+            AddButton("Achievements", string.Empty, OnAchievements);
+            AddButton("Cutscenes", string.Empty, OnCutscenes);
+            AddButton("Credits", string.Empty, OnCredits);
+            AddButton("Quit", string.Empty, OnQuit);
         }
 
         /// <summary>
-        /// A save counts as progress once it has opened the first level, as for New game.
+        /// The labels are written on every show, so a language change shows at once. A save
+        /// counts as progress once it has opened the first level, as for New game.
         /// </summary>
         protected override void OnShow()
         {
+            for (int i = 0; i < Buttons.Count; i++)
+            {
+                Buttons[i].SetLabel(Lang.Transl(LabelKeys[i]).ToUpper());
+            }
+
             _continue.SetVisible(SaveGameController.Instance.SaveGameDataExists()
                 && SaveGameController.Instance.GetSaveGameData().IsLevelOpen(LevelManager.Levels.Lvl01));
         }

@@ -62,6 +62,7 @@ namespace Assets.Scripts.View.Windows
         {
             GameOptionsController.Instance.Language = _code;
             GameOptionsController.Instance.UpdateGameOptions();
+            Gui.TitleScrn.UpdateLanguage();
             Back();
         }
     }

@@ -44,6 +44,14 @@ namespace Assets.Scripts.Controllers.Game.SaveGame
             return openLevels.Contains((int) level);
         }
 
+        /// <summary>
+        /// The highest open level of the story (levels 0 to 13).
+        /// </summary>
+        public int GetStoryLevelNum()
+        {
+            return openLevels.Where(e => e <= (int) LevelManager.Levels.Lvl13).Max();
+        }
+
         public bool IsOpenCharacter(NpcStatusData.PlayerTypeE character)
         {
             return openCharacters.Contains(character);

@@ -106,10 +106,10 @@ namespace Assets.Scripts.Controllers.Game.AchievementController.GOG
         private static int R_ACH_LOSE_LEVEL_1_ALIVE = 1;
         /// <summary>
         /// Compared against totalCompleteAllAchievements, which UnlockAchievement raises by one per
-        /// unlock and OnUserStatsReceived lifts to the stored unlock count. With 26 entries, all 26
-        /// must count toward it.
+        /// unlock and OnUserStatsReceived lifts to the stored unlock count. Of the 26 entries, the
+        /// 25 others must count toward it.
         /// </summary>
-        private static int R_ACH_COMPLETE_ALL_ACHIEVEMENTS = 26;
+        private static int R_ACH_COMPLETE_ALL_ACHIEVEMENTS = 25;
         private static int R_ACH_GET_ASS_KICKING_FOR_DANCE = 1;
         private static int R_ACH_KILL_30_STUNNED = 50;
         private static int R_ACH_KILL_50_WITH_HORSE = 50;
@@ -579,9 +579,9 @@ namespace Assets.Scripts.Controllers.Game.AchievementController.GOG
                 _GalaxyManager.SetAchievement(achievement.id.ToString()); 
             }
            
-            // Every unlock feeds the all-achievements counter. Example: with 25 unlocks counted,
-            // one more unlock gives 26, which meets R_ACH_COMPLETE_ALL_ACHIEVEMENTS and unlocks
-            // that entry on the next pass.
+            // Every unlock feeds the all-achievements counter. Example: with 24 unlocks counted,
+            // the last of the 25 others gives 25, which meets R_ACH_COMPLETE_ALL_ACHIEVEMENTS and
+            // unlocks that entry on the next pass.
             OnGameStateChange(EClientGameState.CompleteAllAchievements);
             GameAnalyticsController.CompleteAchievementEvent(achievement.id.ToString());
 

@@ -29,7 +29,7 @@ public class GOGUserStats  {
         new GOGStatsAndAchievements.GOGAchievement_t(GOGStatsAndAchievements.AchievementGOG.ACH_KILL_VEGAS_THIEVES, "Retribution", "Kill all robbers in Casino level", 1),
         new GOGStatsAndAchievements.GOGAchievement_t(GOGStatsAndAchievements.AchievementGOG.ACH_COMPLETE_GAME, "Mmmaniac!", "Complete the game", 1),
         new GOGStatsAndAchievements.GOGAchievement_t(GOGStatsAndAchievements.AchievementGOG.ACH_LOSE_LEVEL_1_ALIVE, "Loser", "Lose level with 1 alive person", 1),
-        new GOGStatsAndAchievements.GOGAchievement_t(GOGStatsAndAchievements.AchievementGOG.ACH_COMPLETE_ALL_ACHIEVEMENTS, "Lol, Really?", "Complete all achievements", 26),
+        new GOGStatsAndAchievements.GOGAchievement_t(GOGStatsAndAchievements.AchievementGOG.ACH_COMPLETE_ALL_ACHIEVEMENTS, "Lol, Really?", "Complete all achievements", 25),
         new GOGStatsAndAchievements.GOGAchievement_t(GOGStatsAndAchievements.AchievementGOG.ACH_GET_ASS_KICKING_FOR_DANCE, "I'm sexy and i know it!", "Get your ass kicked for dance", 1),
         new GOGStatsAndAchievements.GOGAchievement_t(GOGStatsAndAchievements.AchievementGOG.ACH_KILL_30_STUNNED, "Sweet dreams", "Kill 50 stunned persons", 50),
         new GOGStatsAndAchievements.GOGAchievement_t(GOGStatsAndAchievements.AchievementGOG.ACH_KILL_50_WITH_HORSE, "Jokey", "Kill 50 persons with horse", 50),
