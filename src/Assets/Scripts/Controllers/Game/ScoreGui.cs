@@ -8,7 +8,8 @@ namespace Assets.Scripts.Controllers.Game
 {
     /// <summary>
     /// The level's score counter (the "GuiScore" object). The count of the level's killable NPCs
-    /// is taken once and kept until ResetCounter.
+    /// is taken once and kept until ResetCounter. GameController.Init shows the score once it has
+    /// reset it.
     /// </summary>
     public class ScoreGui : MonoBehaviour
     {
@@ -19,7 +20,6 @@ namespace Assets.Scripts.Controllers.Game
         public void Init()
         {
             _scoreText = new TKText(gameObject.GetChildByName("Score"), false);
-            UpdateScore();
         }
 
         public void UpdateScore()
