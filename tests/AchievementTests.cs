@@ -1,4 +1,6 @@
+using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
@@ -75,6 +77,12 @@ public class AchievementTests
         }
 
         Assert.Throws<SerializationException>(() => GOGUserStats.Init());
+
+        using (FileStream file = File.Create(Path.Combine(World.DataPath, "stnemeveihca.gd")))
+        {
+            new BinaryFormatter().Serialize(file, new List<Uri> { new Uri("http://localhost/") });
+        }
+        Assert.Throws<SerializationException>(() => GOGUserStats.Init());
     }
 
     [Fact]
@@ -87,6 +95,11 @@ public class AchievementTests
         Send(Gog.EClientGameState.UseTrap, 1);
         Assert.True(Done(Gog.AchievementGOG.ACH_USE_TRAPS_50_TIMES));
         Assert.Contains("Wait, It Will Be Fun", World.Screen());
+
+        Send(Gog.EClientGameState.HideBody, 29);
+        Assert.False(Done(Gog.AchievementGOG.ACH_HIDE_30_BODIES));
+        Send(Gog.EClientGameState.HideBody, 1);
+        Assert.True(Done(Gog.AchievementGOG.ACH_HIDE_30_BODIES));
 
         Send(Gog.EClientGameState.EscapeFromCop, 1);
         Assert.True(Done(Gog.AchievementGOG.ACH_ESCAPE_FROM_COP));

@@ -51,6 +51,7 @@ public class LevelTests
         StartLevel(0);
 
         Assert.Contains(Lang.Transl(LevelManager.LevelMessage), World.Screen());
+        Assert.Same(Game.GuiContainer.transform, Object.FindObjectOfType<LevelObjectiveController>().transform.parent);
         Assert.Contains("0", World.Screen());
         Assert.True(World.Logged("PlayAudio Music Audio/Music/Level0"));
 

@@ -70,18 +70,15 @@ namespace UnityEngine
             Save();
         }
 
-        /// <summary>
-        /// A null key is kept as the empty key, so a save of options not loaded yet does not throw.
-        /// </summary>
         public static void SetInt(string key, int value)
         {
-            Values[key ?? string.Empty] = value;
+            Values[key] = value;
             Save();
         }
 
         public static void SetString(string key, string value)
         {
-            Values[key ?? string.Empty] = value;
+            Values[key] = value;
             Save();
         }
 

@@ -801,7 +801,9 @@ namespace Assets.Scripts.Controllers.Engine
             fullscreen.SetValue(false);
 
             ChangeScreenResolution();
-            SaveGameOptions();
+            screenWidth.Save();
+            screenHeight.Save();
+            fullscreen.Save();
 
             isResolutionForsed = true;
         }

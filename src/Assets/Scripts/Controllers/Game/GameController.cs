@@ -359,7 +359,7 @@ namespace Assets.Scripts.Controllers.Game
             _instance.comboTableController.Init(_instance.GuiContainer);
 
             _instance._levelObjectiveController.ShowObjectiveText(Lang.Transl(LevelManager.LevelMessage));
-            _instance._levelObjectiveController.gameObject.SetParent(_instance.GuiContainer);
+            _instance.GuiContainer.SetParent(_instance._levelObjectiveController.gameObject);
             _instance._levelObjectiveController.gameObject.SetZ(0, true);
             _instance._levelObjectiveController.transform.localScale = Vector3.one;
             _instance._cameraMain = GameObject.Find("tk2dCamera").GetComponent<tk2dCamera>();

@@ -86,7 +86,7 @@ namespace Assets.Scripts.Controllers.Game.AchievementController.GOG
         private static int R_ACH_PLAY_100_TIMES                = 100;
         private static int R_ACH_KILL_1K_PEOPLE                = 1000;
         private static int R_ACH_USE_TRAPS_50_TIMES            = 50;
-        private static int R_ACH_HIDE_BODY_30_TIMES            = 50;
+        private static int R_ACH_HIDE_BODY_30_TIMES            = 30;
         private static int R_ACH_PASS_LEVEL_WITHOUT_TRAPS      = 3;
         private static int R_ACH_KILL_10_PEOPLE                = 10;
         private static int R_ACH_KILL_15_PEOPLE                = 15;

@@ -18,7 +18,7 @@ public class GOGUserStats  {
         new GOGStatsAndAchievements.GOGAchievement_t(GOGStatsAndAchievements.AchievementGOG.ACH_PLAY_100_TIMES, "Clubber", "Play Party Hard 100 times", 100),
         new GOGStatsAndAchievements.GOGAchievement_t(GOGStatsAndAchievements.AchievementGOG.ACH_KILL_1K_PEOPLE, "Butcher", "Kill 1000 people", 1000),
         new GOGStatsAndAchievements.GOGAchievement_t(GOGStatsAndAchievements.AchievementGOG.ACH_USE_TRAPS_50_TIMES, "Wait, It Will Be Fun", "Use traps 50 times", 50),
-        new GOGStatsAndAchievements.GOGAchievement_t(GOGStatsAndAchievements.AchievementGOG.ACH_HIDE_30_BODIES, "Garbage Collector", "Hide body 30 times", 50),
+        new GOGStatsAndAchievements.GOGAchievement_t(GOGStatsAndAchievements.AchievementGOG.ACH_HIDE_30_BODIES, "Garbage Collector", "Hide body 30 times", 30),
         new GOGStatsAndAchievements.GOGAchievement_t(GOGStatsAndAchievements.AchievementGOG.ACH_PASS_LEVEL_WITHOUT_TRAPS, "Blind", "Pass level without traps 3 times", 3),
         new GOGStatsAndAchievements.GOGAchievement_t(GOGStatsAndAchievements.AchievementGOG.ACH_KILL_5_PEOPLE_IN_ROW, "Murderer", "Kill 5 people in a row", 1),
         new GOGStatsAndAchievements.GOGAchievement_t(GOGStatsAndAchievements.AchievementGOG.ACH_KILL_10_PEOPLE_IN_ROW, "Slayer", "Kill 10 people in a row", 1),
@@ -204,10 +204,11 @@ public class GOGUserStats  {
             // The binder must be set before Deserialize so every type name read from the file
             // passes through it.
             bf.Binder = new AchievementSaveBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/stnemeveihca.gd", FileMode.Open);
-            // Replaces ach_file wholesale with whatever the file holds.
-            ach_file = (GOGAchievement_File)bf.Deserialize(file);            
-            file.Close();
+            using (FileStream file = File.Open(Application.persistentDataPath + "/stnemeveihca.gd", FileMode.Open))
+            {
+                // Replaces ach_file wholesale with whatever the file holds.
+                ach_file = (GOGAchievement_File)bf.Deserialize(file);
+            }
             return true;
         }
         else
@@ -235,7 +236,19 @@ internal sealed class AchievementSaveBinder : SerializationBinder
         }
         // throwOnError is true, so a name that passes the check but cannot be resolved fails the
         // load instead of returning null.
-        return Type.GetType(typeName + ", " + assemblyName, true);
+        Type type = Type.GetType(typeName + ", " + assemblyName, true);
+        // The generic arguments, of the type or of an array's element, are named inside typeName
+        // with their own assemblies, so each one must pass the same check.
+        Type element = type;
+        while (element.HasElementType)
+        {
+            element = element.GetElementType();
+        }
+        foreach (Type argument in element.GetGenericArguments())
+        {
+            BindToType(argument.Assembly.FullName, argument.FullName);
+        }
+        return type;
     }
 }
 
