@@ -19,7 +19,6 @@ using Assets.Scripts.Cutscene;
 using Assets.Scripts.Item;
 using Assets.Scripts.Npc;
 using Assets.Scripts.Npc.Vehicle;
-using Assets.Scripts.Npc;
 using Assets.Scripts.SceneObjects;
 using Assets.Scripts.Weapons;
 using Holoville.HOTween;
@@ -96,7 +95,7 @@ namespace Assets.Scripts.Controllers.Game
         /// While this is false, the pause input is not read. Init sets it true when the build
         /// finishes, and end messages, reloads and quits set it false.
         /// </summary>
-        private bool _cantTriggerPause = true;
+        private bool _canTriggerPause = true;
         private int _currentGameSeed;
         public bool IgnorePauseCheck;
         public bool IgnoreControllCheck;
@@ -261,7 +260,7 @@ namespace Assets.Scripts.Controllers.Game
 
             // Control and pausing are disabled while the level is built, and are re-enabled
             // further down once setup has run.
-            _instance._cantTriggerPause = false;
+            _instance._canTriggerPause = false;
             _instance.PlayerCanControll = false;
             _instance.Paused = false;
             _instance.GameMessageTriggered = false;
@@ -299,11 +298,10 @@ namespace Assets.Scripts.Controllers.Game
                 TriggerController.Instance.CreateTriggerListenersAccordinglyToLevel();
             }
 
-            var gameController = Instance;
-            gameController.GetComboController();
+            Instance.GetComboController();
 
             _instance.PlayerCanControll = true;
-            _instance._cantTriggerPause = true;
+            _instance._canTriggerPause = true;
             _instance.IsLoosedGame = false;
 
             if (App.View.Gui.GameScrn != null)
@@ -602,15 +600,15 @@ namespace Assets.Scripts.Controllers.Game
             if (Instance.GameType == GameTypeE.SinglePlayer)
             {
                 //Active only1 PlayerCommon for sigle
-                var _playerTypePlayerFat = 1;
+                var singlePlayerId = 1;
                 // In single player only player 1 is followed. If that player is absent, the camera
                 // keeps its last position.
-                if (NpcController.GetPlayer(_playerTypePlayerFat) == null)
+                if (NpcController.GetPlayer(singlePlayerId) == null)
                 {
                     return;
                 }
 
-                playerPos = NpcController.GetPlayer(_playerTypePlayerFat).GetReyCastPosition();
+                playerPos = NpcController.GetPlayer(singlePlayerId).GetReyCastPosition();
             }
             else
             {
@@ -658,10 +656,10 @@ namespace Assets.Scripts.Controllers.Game
             // The smoothing fraction grows with the distance. For example, a 25-unit gap gives
             // 25/50 = 0.5, so the camera moves 12.5 units this frame, and a 10-unit gap moves it 2
             // units. Y is taken directly with no smoothing.
-            float smoothFractionoX = Mathf.Abs(newCamPosition.x - oldCamPosition.x)/50;
+            float smoothFractionX = Mathf.Abs(newCamPosition.x - oldCamPosition.x)/50;
 
             _instance._cameraMain.transform.position =
-                new Vector3(oldCamPosition.x + (newCamPosition.x - oldCamPosition.x)*smoothFractionoX, newCamPosition.y, newCamPosition.z);
+                new Vector3(oldCamPosition.x + (newCamPosition.x - oldCamPosition.x)*smoothFractionX, newCamPosition.y, newCamPosition.z);
 
             var limitCamHeight = 180f;
             var limitCamWidth = 320f;
@@ -871,18 +869,16 @@ namespace Assets.Scripts.Controllers.Game
             _instance.timeCounter += Time.deltaTime;
 
             // IgnorePauseCheck suppresses only one frame, because it is cleared on every early
-            // return. The pause input is read only while _cantTriggerPause is true, no pause is
+            // return. The pause input is read only while _canTriggerPause is true, no pause is
             // open, and the shadow overlay is hidden.
-            if (_instance.IgnorePauseCheck || _instance.Paused || !_instance._cantTriggerPause || App.View.Gui.Shadow.IsShow())
+            if (_instance.IgnorePauseCheck || _instance.Paused || !_instance._canTriggerPause || App.View.Gui.Shadow.IsShow())
             {
                 _instance.IgnorePauseCheck = false;
                 return;
             }
 
-            var isPause = false;
-
-            isPause = _instance.keyboardInputMapper.GetAction(GameEventE.MenuBack) ||
-                      (InControl.InputManager.ActiveDevice != null && InControl.InputManager.ActiveDevice.MenuWasPressed);
+            var isPause = _instance.keyboardInputMapper.GetAction(GameEventE.MenuBack) ||
+                          (InControl.InputManager.ActiveDevice != null && InControl.InputManager.ActiveDevice.MenuWasPressed);
             if (isPause)
             {
                 if (App.View.Gui.GamePauseScrn != null && App.View.Gui.GamePauseScrn.IsInit())
@@ -1094,9 +1090,9 @@ namespace Assets.Scripts.Controllers.Game
 
                     savedLevel.Time = _instance.FinishTime;
 
-                    // The saved score is the floored running score plus the floored time bonus.
-                    // For example, a score of 1200 with 2950.4 time left saves 1200 + 2950 = 4150.
-                    var score = (int) Mathf.Floor(_instance._score) + (int) Mathf.Floor(Instance.TimeScore);
+                    // The saved score is the running score plus the floored time bonus. For
+                    // example, a score of 1200 with 2950.4 time left saves 1200 + 2950 = 4150.
+                    var score = _instance._score + (int) Mathf.Floor(Instance.TimeScore);
                     savedLevel.Score = score;
                     if (_instance.FinishTime < 10800 && LevelManager.CompareToStatus(_instance.currentLevelNum, LevelManager.LevelStatusE.CanBeCompletedIn3Min))
                     {
@@ -1319,7 +1315,7 @@ namespace Assets.Scripts.Controllers.Game
 
             // The pause window and score GUI are closed, and pausing is blocked, so the end screen
             // cannot be paused over.
-            _instance._cantTriggerPause = false;
+            _instance._canTriggerPause = false;
             _instance.MainScreenScore.gameObject.SetActive(false);
             _instance.guiComboController.Clip.SetActive(false);
 
@@ -1452,7 +1448,7 @@ namespace Assets.Scripts.Controllers.Game
             _instance.isReloading = true;
             _instance.PauseWindow.SetActive(false);
             _instance.Paused = false;
-            _instance._cantTriggerPause = false;
+            _instance._canTriggerPause = false;
             _instance.GameMessageTriggered = true;
             _commonNpcItemsList.Clear();
 
@@ -1529,7 +1525,7 @@ namespace Assets.Scripts.Controllers.Game
         {
             _instance.PauseWindow.SetActive(false);
             _instance.Paused = false;
-            _instance._cantTriggerPause = false;
+            _instance._canTriggerPause = false;
             _instance.GameMessageTriggered = true;
             _commonNpcItemsList.Clear();
 
@@ -1679,10 +1675,6 @@ namespace Assets.Scripts.Controllers.Game
         /// </summary>
         public void SetPoliceArrestNpc(NpcBase npc)
         {
-            if (npc != null)
-            {
-            }
-
             Instance.PoliceArrestNpc = npc;
         }
 
