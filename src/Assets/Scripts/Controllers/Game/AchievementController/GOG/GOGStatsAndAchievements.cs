@@ -809,8 +809,7 @@ namespace Assets.Scripts.Controllers.Game.AchievementController.GOG
         {
             foreach (GOGAchievement_t achievement in gog_Achievements)
             {
-                bool galaxyState = achievement.completed;
-                if (galaxyState && _GalaxyManager.GetAchievement(achievement.id.ToString()) == false)
+                if (achievement.completed && _GalaxyManager.GetAchievement(achievement.id.ToString()) == false)
                 {
                     _GalaxyManager.SetAchievement(achievement.id.ToString());
                 }

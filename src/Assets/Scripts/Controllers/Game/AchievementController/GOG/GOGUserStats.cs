@@ -48,14 +48,14 @@ public class GOGUserStats  {
 	}
 
 	/// <summary>
-	/// Matches the entry whose enum name equals v exactly, case included; an unknown name changes
-	/// nothing.
+	/// Matches the entry whose enum name equals statName exactly, case included; an unknown name
+	/// changes nothing.
 	/// </summary>
-	public static void SetStat(string v, int nData) {
+	public static void SetStat(string statName, int nData) {
 
         foreach (KeyValuePair<GOGStatsAndAchievements.AchievementGOG, GOGAchievement_Save> pair in ach_file.g_achievements)
         {
-            if (pair.Key.ToString().Equals(v))
+            if (pair.Key.ToString().Equals(statName))
             {
                 pair.Value.progress = nData;
                 // Progress is capped at maxCount: with maxCount 100, nData 150 stores 100. Values
@@ -86,11 +86,11 @@ public class GOGUserStats  {
 	/// <summary>
 	/// Marks done by filling progress up to maxCount; an unknown name is ignored.
 	/// </summary>
-	public static void SetAchievement(string v) {
+	public static void SetAchievement(string achievementName) {
 
         foreach (KeyValuePair<GOGStatsAndAchievements.AchievementGOG, GOGAchievement_Save> achievement in ach_file.g_achievements)
         {
-            if (achievement.Key.ToString().Equals(v))
+            if (achievement.Key.ToString().Equals(achievementName))
             {
                 achievement.Value.progress = achievement.Value.maxCount;
                 achievement.Value.completed = true;
@@ -102,10 +102,10 @@ public class GOGUserStats  {
 	/// <summary>
 	/// The return value and completed always match; an unknown name yields false for both.
 	/// </summary>
-	public static bool GetAchievement(string v, out bool completed) {
+	public static bool GetAchievement(string achievementName, out bool completed) {
         foreach (KeyValuePair<GOGStatsAndAchievements.AchievementGOG, GOGAchievement_Save> achievement in ach_file.g_achievements)
         {
-            if (achievement.Key.ToString().Equals(v))
+            if (achievement.Key.ToString().Equals(achievementName))
             {
                 completed = achievement.Value.completed;
                 return achievement.Value.completed;
@@ -116,18 +116,18 @@ public class GOGUserStats  {
     }
 
 	/// <summary>
-	/// v2 must be exactly "name" or "desc"; any other value, or an unknown v, returns an empty
-	/// string.
+	/// attribute must be exactly "name" or "desc"; any other value, or an unknown achievementName,
+	/// returns an empty string.
 	/// </summary>
-	public static string GetAchievementDisplayAttribute(string v, string v2) {
+	public static string GetAchievementDisplayAttribute(string achievementName, string attribute) {
         foreach (KeyValuePair<GOGStatsAndAchievements.AchievementGOG, GOGAchievement_Save> achievement in ach_file.g_achievements)
         {
-            if (achievement.Key.ToString().Equals(v))
+            if (achievement.Key.ToString().Equals(achievementName))
             {
-                if (v2.Equals("name"))
+                if (attribute.Equals("name"))
                 {
                     return achievement.Value.name;
-                } else if (v2.Equals("desc"))
+                } else if (attribute.Equals("desc"))
                 {
                     return achievement.Value.description;
                 }
@@ -139,11 +139,11 @@ public class GOGUserStats  {
 	/// <summary>
 	/// An unknown name gives total 0, the same as an entry with no progress.
 	/// </summary>
-	public static void GetStat(string v, out int total) {
+	public static void GetStat(string statName, out int total) {
 
         foreach (KeyValuePair<GOGStatsAndAchievements.AchievementGOG, GOGAchievement_Save> achievement in ach_file.g_achievements)
         {
-            if (achievement.Key.ToString().Equals(v))
+            if (achievement.Key.ToString().Equals(statName))
             {
                 total = achievement.Value.progress;
                 return;
