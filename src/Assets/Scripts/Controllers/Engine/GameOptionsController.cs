@@ -607,7 +607,7 @@ namespace Assets.Scripts.Controllers.Engine
 
             ChangeScreenResolution();
 
-            GetResolutionStr(screenWidth.GetValue(), screenHeight.GetValue());
+            SetResolutionStr(screenWidth.GetValue(), screenHeight.GetValue());
 
             musicVolume.Load(MUSIC_VOLUME_KEY, defMusicVolume);
             soundVolume.Load(SOUND_VOLUME_KEY, defSoundVolume);
@@ -688,7 +688,7 @@ namespace Assets.Scripts.Controllers.Engine
             screenHeight.SetValue(height);
         }
 
-        private void GetResolutionStr(int width, int height)
+        private void SetResolutionStr(int width, int height)
         {
              resolution = width + "x" + height;
         }
